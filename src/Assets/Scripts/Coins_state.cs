@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Coins_state : MonoBehaviour
+{
+    public float lifetime;
+
+    public void coinDie()
+    {
+        Destroy(gameObject, lifetime);
+    }
+}
