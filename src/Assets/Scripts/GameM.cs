@@ -264,7 +264,7 @@ public class GameM : MonoBehaviour
         {
             if (Stars[j] == null)
             {
-                Instantiate(Starperfab, StarsPlace[j], Starperfab.transform.rotation);
+                Stars[j] = Instantiate(Starperfab, StarsPlace[j], Starperfab.transform.rotation);
 
             }
 
