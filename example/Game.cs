@@ -113,6 +113,15 @@ public static class Game
         return source;
     }
 
+    static moveBlocking Path(GameObject block, float speed, params Vector3[] points)
+    {
+        var mover = block.transform.parent.gameObject.AddComponent<moveBlocking>();
+        mover.block = block;
+        mover.moveSpd = speed;
+        mover.points = points.Select((p, i) => New(block.name + "Point" + i, p.x, p.y, mover.gameObject).transform).ToArray();
+        return mover;
+    }
+
     static void Home()
     {
         New("Playerstat").AddComponent<Playerstat>();
@@ -128,6 +137,9 @@ public static class Game
         var burst = Engine.Prefab("Burst");
         var star = Body(Engine.Prefab("Star"));
         star.tag = "Star";
+        var coin = Engine.Prefab("Coin");
+        coin.AddComponent<Rigidbody2D>();
+        coin.AddComponent<Coins_state>().lifetime = 1f;
         var slime = Body(Engine.Prefab("Slime"), false);
         slime.tag = "Player";
         slime.transform.position = new Vector3(-2.5f, 0f, 0f);
@@ -159,7 +171,7 @@ public static class Game
         ui.slime_Perfab = slime;
         ui.myRevivetime = Label("Revive");
         ui.home = "Home";
-        Label("Money");
+        New("RPGUIshow").AddComponent<RPGUIshow>().money = Label("Money");
         Body(New("LeftWall", -3f, 0f, tag: "SideWall"), false);
         Body(New("RightWall", 3f, 0f, tag: "SideWall"), false);
         Body(New("DeadZone", 0f, -6f, tag: "DeadZone"));
@@ -171,12 +183,25 @@ public static class Game
         var grass = Body(New("Grass1", -3f, -2f, stage1, "Grass"));
         grass.AddComponent<Animator>();
         grass.AddComponent<grass>();
-        Body(New("Spike1", -1f, -3f, stage1, "Spike"));
+        Path(Body(New("Spike1", -1f, -3f, New("SpikeMover", 0f, 0f, stage1), "Spike")), 1f, new Vector3(-1f, -3f, 0f), new Vector3(1f, -3f, 0f));
+        Path(New("Cloud", -2f, 5f, New("CloudMover", 0f, 0f, stage1)), 0.5f, new Vector3(-2f, 5f, 0f), new Vector3(2f, 5f, 0f)).isBG = true;
 
         var stage2 = New("Stage2");
         stage2.SetActive(false);
         Body(New("Star3", 0f, 2f, stage2, "Star"));
         Body(New("Enemy2", 1f, 4f, stage2, "Enemy")).AddComponent<Animator>();
+        var monster = Body(New("Monster", 0f, 0f, New("MonsterPath", 0f, 0f, stage2), "Monster"));
+        var clips = monster.AddComponent<Animator>().events;
+        clips["Touched"] = "slowdown";
+        clips["Hurt"] = "Destroymyself";
+        var hits = monster.AddComponent<Monster>();
+        hits.health = 3f;
+        hits.money = 1f;
+        hits.coin = coin;
+        var path = Path(monster, 0.2f, new Vector3(0f, -4f, 0f));
+        path.isMons = true;
+        path.eff = burst;
+        Body(New("Crystal", 0f, -4f, stage2, "Crystal")).AddComponent<Crystal>().health = 2f;
 
         var game = New("GameM").AddComponent<GameM>();
         game.spikes = new GameObject[0];

@@ -154,4 +154,56 @@ public class Jobs
         Play("hit Grass1");
         Assert.Equal(new Vector3(0f, 0f, 0f), camera.position);
     }
+
+    static readonly string[] ToStage2 = { "click play", "wait 1.1", "click start", "hit Enemy1", "wait 1.1" };
+
+    [Fact]
+    public void BlocksLoopStopAtTheirLastPointOrWalkToTheirEnd()
+    {
+        Play("click play", "wait 2.5");
+        Assert.InRange(Find("Spike1").transform.position.x, 0.3f, 0.7f);
+        Play("wait 7.5");
+        Assert.Equal("(2, 5)", Find("Cloud").transform.position.ToString());
+
+        Play("click start", "hit Enemy1", "wait 1.1");
+        Assert.NotNull(Find("Monster"));
+        Play("wait 21");
+        Assert.Null(Find("MonsterPath"));
+        Assert.Contains(Engine.Active(), o => o.name == "Burst(Clone)" && o.transform.position.ToString() == "(0, -4)");
+    }
+
+    [Fact]
+    public void MonsterIsHurtByHitsThenDiesIntoCoins()
+    {
+        Play(ToStage2);
+        Play("click start", "swipe 100 0 300 100", "hit Monster");
+        var monster = Object.FindObjectOfType<Monster>();
+        var swipe = Object.FindObjectOfType<SwipeScript>();
+        Assert.Equal((2f, 0.7f), (monster.health, Time.timeScale));
+        Assert.Contains("sound: monshurt", log.ToString());
+        Play("wait 0.2");
+        Assert.Equal((Vector2.zero, true, 1f), (swipe.rb.velocity, swipe.Onwall, Time.timeScale));
+
+        string line = Play("hit Monster", "wait 0.2", "hit Monster");
+        Assert.Equal(1f, monster.health);
+        Assert.Null(Find("Monster"));
+        int coins = Engine.Active().Count(o => o.name == "Coin(Clone)");
+        Assert.InRange(coins, 5, 9);
+        Assert.Contains("Money: " + coins + " |", line);
+        Assert.Equal(coins, (float)Saved()["Money"]);
+        Assert.Contains("sound: moneydrop", log.ToString());
+        Play("wait 1.1");
+        Assert.Null(Find("Coin(Clone)"));
+        Assert.Null(Find("MonsterPath"));
+    }
+
+    [Fact]
+    public void MonsterHurtsTheCrystalUntilItIsGone()
+    {
+        Play(ToStage2);
+        Play("hit Monster Crystal");
+        Assert.Equal(1f, Object.FindObjectOfType<Crystal>().health);
+        Play("hit Monster Crystal");
+        Assert.Null(Find("Crystal"));
+    }
 }
