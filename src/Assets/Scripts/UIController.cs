@@ -37,7 +37,7 @@ public class UIController : MonoBehaviour
 
     public void InstantiatePlayer()
     {
-        GameObject player = Instantiate(slime_Perfab);
+        Instantiate(slime_Perfab);
     }
 
     public void Restart()
