@@ -70,9 +70,9 @@ public class Monster : MonoBehaviour
 
     public void Destroymyself()
     {
-        float myrandomnumber = Random.Range(5, 10);
+        float coinCount = Random.Range(5, 10);
         
-        for (int i = 0; i < myrandomnumber;i++)
+        for (int i = 0; i < coinCount;i++)
         {
             GameObject coin1 = Instantiate(coin, transform.position, transform.rotation);
             float x = Random.Range(-100, 100);
