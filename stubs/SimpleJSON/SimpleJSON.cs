@@ -22,7 +22,7 @@ namespace SimpleJSON
 
     public class JSONObject : JSONNode
     {
-        public JSONObject(JsonObject node = null) : base(node ?? new JsonObject())
+        public JSONObject() : base(new JsonObject())
         {
         }
 
@@ -34,6 +34,6 @@ namespace SimpleJSON
 
     public static class JSON
     {
-        public static JSONNode Parse(string text) => new JSONObject(JsonNode.Parse(text).AsObject());
+        public static JSONNode Parse(string text) => new JSONNode(JsonNode.Parse(text));
     }
 }

@@ -27,7 +27,7 @@ public class Playerstat : MonoBehaviour
     {
         string file_path = Application.persistentDataPath + "/SBplayer.json";
         string body = File.ReadAllText(file_path);
-        JSONObject data = (JSONObject)JSON.Parse(body);
+        JSONNode data = JSON.Parse(body);
 
         Money = (float)data["Money"];
         Rtime = (float)data["Rtime"];
@@ -58,7 +58,7 @@ public class Playerstat : MonoBehaviour
         if (File.Exists(file_path))
         {
             string body = File.ReadAllText(file_path);
-            JSONObject data = (JSONObject)JSON.Parse(body);
+            JSONNode data = JSON.Parse(body);
             
 
                 Money = (float)data["Money"];
