@@ -7,12 +7,12 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 // Through the example's scenes and commands. The engine's state is static: the tests run one at a time, all in this class.
-public class Jobs
+public class GameTests
 {
     readonly string folder = Directory.CreateTempSubdirectory().FullName;
     readonly StringWriter log = new StringWriter();
 
-    public Jobs()
+    public GameTests()
     {
         Application.persistentDataPath = folder;
         Console.SetOut(log);
